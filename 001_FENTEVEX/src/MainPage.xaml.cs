@@ -84,7 +84,7 @@ namespace FENTEVEX
             else if (sender.Equals(journey))
                 Navigation.PushAsync(new Views.MovementPage(), true);
             else if (sender.Equals(info))
-                Navigation.PushAsync(new AboutPage(), true);
+                Navigation.PushAsync(new Views.AboutPage(), true);
             else if (sender.Equals(support))
                 Navigation.PushAsync(new Views.ComplainPage(), true);
             else if (sender.Equals(call_us))

@@ -1,4 +1,4 @@
-using FENTEVEX.Model;
+using FENTEVEX.Models;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
