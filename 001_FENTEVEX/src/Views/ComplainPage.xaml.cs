@@ -71,12 +71,8 @@ namespace FENTEVEX.Views
             if (!HumanCheck())
                 return;
 
-            // Disabling Send blocks a second submission; the confirmation below appears without
-            // SendData being called, so nothing reaches the server on this path.
-            Send.IsEnabled = false;
-            DisplayAlert("",
-                "تم إرسال ال" + Type.SelectedItem.ToString() + " بنجاح، سيتم الرد بأسرع وقت عن طريق رقم الجوال أو البريد الإلكتروني",
-                "حسناً");
+            // SendData disables Send once the server has the request, and shows the outcome.
+            SendData();
         }
 
         bool CheckPhone()
