@@ -66,6 +66,7 @@ namespace FENTEVEX.StandIn
         /// </summary>
         public bool Settle()
         {
+            Renderer.Update();
             var settled = loop.RunUntilSettled(SettleTimeout);
             Renderer.Print();
             return settled;
@@ -108,9 +109,8 @@ namespace FENTEVEX.StandIn
                     break;
                 default:
                     output.WriteLine("unknown: " + command);
-                    return;
+                    break;
             }
-            Renderer.Update();
         }
     }
 }

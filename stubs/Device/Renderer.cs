@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Text;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
@@ -13,7 +14,10 @@ namespace FENTEVEX.StandIn
     public sealed class Renderer
     {
         readonly TextWriter output;
-        readonly HashSet<WebView> loaded = new HashSet<WebView>();
+        /// <summary>
+        /// The pages each web view has loaded; the last is the one it shows.
+        /// </summary>
+        static readonly ConditionalWeakTable<WebView, List<WebViewSource>> histories = new ConditionalWeakTable<WebView, List<WebViewSource>>();
         string printed;
 
         public Renderer(TextWriter output)
@@ -70,9 +74,10 @@ namespace FENTEVEX.StandIn
         /// </summary>
         void Load(WebView web)
         {
-            if (!loaded.Add(web))
+            if (histories.TryGetValue(web, out _))
                 return;
             var history = new List<WebViewSource>();
+            histories.Add(web, history);
             var controller = (IWebViewController)web;
             void Open(WebViewSource source, WebNavigationEvent kind)
             {
@@ -173,11 +178,12 @@ namespace FENTEVEX.StandIn
                         text.AppendLine($"{name} {row++}: " + string.Join(" | ", Elements(cell.View).OfType<Label>().Where(Shown).Select(label => label.Text)));
                     }
                     break;
-                case WebView web when web.Source is UrlWebViewSource url:
-                    text.AppendLine("web " + url.Url);
-                    break;
-                case WebView web when web.Source is HtmlWebViewSource html:
-                    text.AppendLine("web " + html.Html?.Replace("\r", " ").Replace("\n", " "));
+                case WebView web:
+                    var shown = histories.TryGetValue(web, out var history) && history.Count > 0 ? history.Last() : web.Source;
+                    if (shown is UrlWebViewSource url)
+                        text.AppendLine("web " + url.Url);
+                    else if (shown is HtmlWebViewSource html)
+                        text.AppendLine("web " + html.Html?.Replace("\r", " ").Replace("\n", " "));
                     break;
             }
             foreach (var child in ((IElementController)element).LogicalChildren)

@@ -1,6 +1,7 @@
 // Stand-in for the phone's platform layer (what Xamarin.Forms.Platform.Android installs), not a
 // real platform: the Forms services that the app's code calls, answered on this machine.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Threading;
@@ -65,7 +66,7 @@ namespace FENTEVEX.StandIn
 
         public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => throw new NotSupportedException();
 
-        public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException();
+        public IIsolatedStorageFile GetUserStoreForApplication() => new StandInStorage();
 
         public void OpenUriAction(Uri uri) => throw new NotSupportedException();
 
@@ -88,6 +89,31 @@ namespace FENTEVEX.StandIn
         protected override void DisableTimer()
         {
         }
+    }
+
+    /// <summary>
+    /// The app's storage, in memory: Forms' image cache makes its folder there, and no file is
+    /// stored, since the stand-in renderer loads no image.
+    /// </summary>
+    sealed class StandInStorage : IIsolatedStorageFile
+    {
+        readonly HashSet<string> directories = new HashSet<string>();
+
+        public Task CreateDirectoryAsync(string path)
+        {
+            directories.Add(path);
+            return Task.CompletedTask;
+        }
+
+        public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(directories.Contains(path));
+
+        public Task<bool> GetFileExistsAsync(string path) => throw new NotSupportedException();
+
+        public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => throw new NotSupportedException();
+
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => throw new NotSupportedException();
+
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) => throw new NotSupportedException();
     }
 
     sealed class StandInSystemResources : ISystemResourcesProvider

@@ -2,27 +2,22 @@
 // await in the app's pages comes back to the thread that runs the loop.
 using System;
 using System.Collections.Concurrent;
-using System.Collections.Generic;
 using System.Diagnostics;
+using System.Diagnostics.Tracing;
 using System.Threading;
 
 namespace FENTEVEX.StandIn
 {
-    public sealed class UiLoop : SynchronizationContext, IObserver<DiagnosticListener>, IObserver<KeyValuePair<string, object>>
+    public sealed class UiLoop : SynchronizationContext
     {
         /// <summary>
         /// How long nothing may be queued and no request be in flight before the app counts as
-        /// settled; it covers the step between a response and the continuation it posts.
+        /// settled; it covers the step between a request's end and the continuation it posts.
         /// </summary>
         static readonly TimeSpan Quiet = TimeSpan.FromMilliseconds(150);
 
         readonly BlockingCollection<(SendOrPostCallback callback, object state)> queue = new BlockingCollection<(SendOrPostCallback, object)>();
-        int requests;
-
-        public UiLoop()
-        {
-            DiagnosticListener.AllListeners.Subscribe(this);
-        }
+        readonly HttpRequests requests = new HttpRequests();
 
         public Thread Thread { get; private set; }
 
@@ -61,7 +56,7 @@ namespace FENTEVEX.StandIn
                     AfterWork?.Invoke();
                     quietSince = clock.Elapsed;
                 }
-                else if (Volatile.Read(ref requests) > 0)
+                else if (requests.InFlight > 0)
                     quietSince = clock.Elapsed;
                 else if (clock.Elapsed - quietSince >= Quiet)
                     return true;
@@ -70,34 +65,29 @@ namespace FENTEVEX.StandIn
             }
         }
 
-        void IObserver<DiagnosticListener>.OnNext(DiagnosticListener listener)
+        /// <summary>
+        /// Counts the HttpClient requests in flight from System.Net.Http's events, which HttpClient
+        /// writes on the caller's thread as a request starts and once its response is read.
+        /// </summary>
+        sealed class HttpRequests : EventListener
         {
-            if (listener.Name == "HttpHandlerDiagnosticListener")
-                listener.Subscribe(this);
-        }
+            int inFlight;
 
-        void IObserver<KeyValuePair<string, object>>.OnNext(KeyValuePair<string, object> value)
-        {
-            if (value.Key == "System.Net.Http.HttpRequestOut.Start")
-                Interlocked.Increment(ref requests);
-            else if (value.Key == "System.Net.Http.HttpRequestOut.Stop")
-                Interlocked.Decrement(ref requests);
-        }
+            public int InFlight => Volatile.Read(ref inFlight);
 
-        void IObserver<DiagnosticListener>.OnCompleted()
-        {
-        }
+            protected override void OnEventSourceCreated(EventSource source)
+            {
+                if (source.Name == "System.Net.Http")
+                    EnableEvents(source, EventLevel.Informational);
+            }
 
-        void IObserver<DiagnosticListener>.OnError(Exception error)
-        {
-        }
-
-        void IObserver<KeyValuePair<string, object>>.OnCompleted()
-        {
-        }
-
-        void IObserver<KeyValuePair<string, object>>.OnError(Exception error)
-        {
+            protected override void OnEventWritten(EventWrittenEventArgs e)
+            {
+                if (e.EventName == "RequestStart")
+                    Interlocked.Increment(ref inFlight);
+                else if (e.EventName == "RequestStop")
+                    Interlocked.Decrement(ref inFlight);
+            }
         }
     }
 }
