@@ -127,9 +127,9 @@ namespace FENTEVEX.StandIn
         {
             var text = new StringBuilder();
             var names = Names(page);
+            text.AppendLine("== " + page.Title);
             if (page is TabbedPage tabbed)
             {
-                text.AppendLine("== " + page.Title);
                 foreach (var tab in tabbed.Children)
                 {
                     text.AppendLine("-- tab " + tab.Title);
@@ -137,10 +137,7 @@ namespace FENTEVEX.StandIn
                 }
             }
             else
-            {
-                text.AppendLine("== " + page.Title);
                 Describe(page, names, text);
-            }
             return text.ToString();
         }
 
