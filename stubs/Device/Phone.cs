@@ -103,8 +103,7 @@ namespace FENTEVEX.StandIn
                     input.Text = words.Length == 3 ? words[2] : "";
                     break;
                 case "back":
-                    var main = Application.Current.MainPage;
-                    if (!(main.Navigation.ModalStack.LastOrDefault() ?? main).SendBackButtonPressed())
+                    if (!Renderer.Window().SendBackButtonPressed())
                         output.WriteLine("back: leaves the app");
                     break;
                 default:

@@ -33,12 +33,20 @@ namespace FENTEVEX.StandIn
         public Page Top { get; private set; }
 
         /// <summary>
-        /// The page on top: the top modal page, else the navigation page's current one.
+        /// The page that fills the screen: the top modal page, else the app's main page.
+        /// </summary>
+        public static Page Window()
+        {
+            var main = Application.Current.MainPage;
+            return main.Navigation.ModalStack.LastOrDefault() ?? main;
+        }
+
+        /// <summary>
+        /// The page on top: the window, or the current page of its navigation.
         /// </summary>
         static Page FindTop()
         {
-            var main = Application.Current.MainPage;
-            var page = main.Navigation.ModalStack.LastOrDefault() ?? main;
+            var page = Window();
             while (page is NavigationPage navigation)
                 page = navigation.CurrentPage;
             return page;
