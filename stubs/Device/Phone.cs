@@ -24,6 +24,7 @@ namespace FENTEVEX.StandIn
             Renderer = new Renderer(output);
             loop.AfterWork += Renderer.Update;
             Device.PlatformServices = new StandInPlatform(loop);
+            Device.Info = new StandInDeviceInfo();
             DependencyService.Register<ISystemResourcesProvider, StandInSystemResources>();
         }
 
@@ -51,8 +52,8 @@ namespace FENTEVEX.StandIn
         public void Launch(string server)
         {
             loop.Enter();
-            App.ScreenWidth = 360;
-            App.ScreenHeight = 640;
+            App.ScreenWidth = (int)Renderer.Screen.Width;
+            App.ScreenHeight = (int)Renderer.Screen.Height;
             App.db_pre = App.xls_pre = server.EndsWith("/") ? server : server + "/";
             Renderer.Reset();
             Application.Current = new App();

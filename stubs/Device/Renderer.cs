@@ -1,5 +1,6 @@
 // Stand-in for the phone's renderer, not a real one: it shows the page on top by printing it as
-// text, sends Appearing and Disappearing, answers alerts, and loads web views without a browser.
+// text, sends Appearing and Disappearing, lays the page out on the screen, answers alerts, and
+// loads web views without a browser.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -13,6 +14,8 @@ namespace FENTEVEX.StandIn
 {
     public sealed class Renderer
     {
+        public static readonly Size Screen = new Size(360, 640);
+
         readonly TextWriter output;
         /// <summary>
         /// The pages each web view has loaded; the last is the one it shows.
@@ -54,7 +57,7 @@ namespace FENTEVEX.StandIn
 
         /// <summary>
         /// Called after every piece of UI work: a new page on top gets Appearing, the old one
-        /// Disappearing.
+        /// Disappearing, and then, as on the phone, the new page is laid out on the screen.
         /// </summary>
         public void Update()
         {
@@ -64,10 +67,28 @@ namespace FENTEVEX.StandIn
             var old = Top;
             Top = page;
             old?.SendDisappearing();
-            page.IsPlatformEnabled = true;
+            foreach (var visual in Elements(page).OfType<VisualElement>())
+                visual.IsPlatformEnabled = true;
             foreach (var web in Elements(page).OfType<WebView>())
                 Load(web);
+            foreach (var scroll in Elements(page).OfType<ScrollView>())
+            {
+                scroll.ScrollToRequested -= Scroll;
+                scroll.ScrollToRequested += Scroll;
+            }
             page.SendAppearing();
+            page.Layout(new Rectangle(Point.Zero, Screen));
+        }
+
+        /// <summary>
+        /// Moves the scroll view at once to the asked place and, unlike a phone, never reports the
+        /// scroll as finished: the main page's ticker then takes its first step and waits, where a
+        /// ticker that ran on would keep the app from ever settling.
+        /// </summary>
+        void Scroll(object sender, ScrollToRequestedEventArgs e)
+        {
+            ((IScrollViewController)sender).SetScrolledPosition(e.ScrollX, e.ScrollY);
+            output.WriteLine($"scroll: {e.ScrollX}, {e.ScrollY}");
         }
 
         public void Reset()

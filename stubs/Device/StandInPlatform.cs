@@ -55,9 +55,17 @@ namespace FENTEVEX.StandIn
 
         public Color GetNamedColor(string name) => Color.Default;
 
+        /// <summary>
+        /// A label's text is half its font size wide a character and wraps at the width it is
+        /// given; every other view has no size of its own.
+        /// </summary>
         public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint)
         {
-            return new SizeRequest(Size.Zero);
+            if (!(view is Label label) || string.IsNullOrEmpty(label.Text))
+                return new SizeRequest(Size.Zero);
+            var width = label.Text.Length * label.FontSize / 2;
+            var lines = widthConstraint > 0 && widthConstraint < width ? Math.Ceiling(width / widthConstraint) : 1;
+            return new SizeRequest(new Size(Math.Min(width, widthConstraint), lines * label.FontSize * 1.2));
         }
 
         public string GetHash(string input) => throw new NotSupportedException();
@@ -114,6 +122,18 @@ namespace FENTEVEX.StandIn
         public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => throw new NotSupportedException();
 
         public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) => throw new NotSupportedException();
+    }
+
+    /// <summary>
+    /// The phone's screen, in the units that Forms lays out in.
+    /// </summary>
+    sealed class StandInDeviceInfo : DeviceInfo
+    {
+        public override Size PixelScreenSize => ScaledScreenSize;
+
+        public override Size ScaledScreenSize => Renderer.Screen;
+
+        public override double ScalingFactor => 1;
     }
 
     sealed class StandInSystemResources : ISystemResourcesProvider
