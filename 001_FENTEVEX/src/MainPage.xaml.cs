@@ -23,8 +23,11 @@ namespace FENTEVEX
             img1.HeightRequest = App.ScreenHeight / 3;
 
             ticker_run = true;
-            // Measured after base.OnAppearing; if the strip SL is no wider than the page there is
-            // nothing to scroll and the ticker never starts.
+            // Measured once the page has been laid out, which on the first appearance comes after
+            // OnAppearing; if the strip SL is no wider than the page there is nothing to scroll and
+            // the ticker never starts.
+            while (ticker_run && (SL.Width <= 0 || this.Width <= 0))
+                await Task.Delay(50);
             double x = SL.Width - this.Width;
 
             if (x <= 0) return;

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using FENTEVEX.Server;
+using FENTEVEX.StandIn;
 using FENTEVEX.Views;
 using FENTEVEX.Views.About;
 using Xamarin.Forms;
@@ -25,6 +26,12 @@ namespace FENTEVEX.Tests
                 + "افتتاح محطة الركاب الجديدة في مطار دمشق الدولي ** \nإطلاق خدمة الاستعلام عن المركبات عبر الإنترنت ** \n"
                 + "تأهيل الطريق الدولي بين حمص وطرطوس\n", Screen.Replace("\r", ""));
             Assert.DoesNotContain("توقيع مذكرة تفاهم", Screen);
+
+            // The ticker starts on the first appearance, once the page has been laid out.
+            var names = Renderer.Names(Top).ToDictionary(pair => pair.Value, pair => pair.Key);
+            var strip = (StackLayout)names["SL"];
+            Assert.True(strip.Width > Top.Width);
+            Assert.Equal(strip.Width - Top.Width + 40, ((ScrollView)names["scroll"]).ScrollX);
         }
 
         [Fact]
