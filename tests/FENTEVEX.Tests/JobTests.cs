@@ -253,8 +253,15 @@ namespace FENTEVEX.Tests
                 BindingContext = new Models.News { title = "خبر", newsdate = "2026-12-01T10:00:00", pic = "a.jpg", details = "<p>نص الخبر<img src='b.jpg'></p>" }
             });
             Assert.Contains("خبر\nimage http://portal.example/web/images/a.jpg\n2026-12-01\n", Screen.Replace("\r", ""));
-            Assert.Contains("<p>نص الخبر<img style=\"padding: 10px; width: 100 %; height: auto; \" src='b.jpg'></p>", Screen);
+            Assert.Contains("<p>نص الخبر<img style=\"padding: 10px; width: 100%; height: auto; \" src='b.jpg'></p>", Screen);
             Assert.Contains("class=\"ndate\">2026-12-01</div>", Screen);
+
+            // A tag opened with a space is shown as text, so the page has none.
+            var html = ((HtmlWebViewSource)Find<WebView>().Source).Html;
+            Assert.DoesNotMatch("</? ", html);
+            Assert.Contains("<style type=\"text/css\">@font-face {", html);
+            Assert.Contains("#content{", html);
+            Assert.Contains("<img align = \"middle\" style = \"padding: 10px; width: 100%; max-width: 390px; height: auto;\" src = \"http://portal.example/web/images/a.jpg\"", html);
         }
     }
 }

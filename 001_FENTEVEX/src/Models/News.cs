@@ -46,48 +46,48 @@ namespace FENTEVEX.Models
                 var htmlSource = new HtmlWebViewSource();
                 
                 htmlSource.Html = "<html dir=rtl class=\"chrome chrome76 responsive default - responsive responsive - phone\">" +
-                    @" < style type = ""text/css"" >@font - face {
-                        font - family: 'helvetica';
-                font - weight: normal;
-                font - style: normal;
+                    @"<style type=""text/css"">@font-face {
+                        font-family: 'helvetica';
+                font-weight: normal;
+                font-style: normal;
             }
-            body { font - family: ""helvetica"", serif }
+            body { font-family: ""helvetica"", serif }
 
 .button
             {
 
-            display: inline - block;
-                font - size: 16px;
-                font - family: 'helvetica';
+            display: inline-block;
+                font-size: 16px;
+                font-family: 'helvetica';
             color: #fff;
-text - decoration: none!important;
+text-decoration: none!important;
             padding: 0 10px;
-                line - height: inherit;
+                line-height: inherit;
             overflow: hidden;
             position: relative;
-                border - radius: 2px;
-                margin - top: 13px;
-                margin - bottom: 10px;
+                border-radius: 2px;
+                margin-top: 13px;
+                margin-bottom: 10px;
             }
-# content{
+#content{
             font-family: 'helvetica', sans-serif;
             text-align:justify;
             padding:10px;
             font-size:13px;
         }
-# incfont{
+#incfont{
         background-color: #0b2854;
     background-image: -webkit-linear-gradient(top, #0b2854, #0b2854);
     background-image: -moz-linear-gradient(top,#0b2854,#0b2854);
 	color:#FFF;
 	}
-# decfont{
+#decfont{
     background-color: #0b2854;
     background-image: -webkit-linear-gradient(top, #0b2854, #0b2854);
     background-image: -moz-linear-gradient(top,#0b2854,#0b2854);
 	color:#FFF;
 	}
-# resfont{
+#resfont{
 background-color: #0b2854;
     background-image: -webkit-linear-gradient(top, #0b2854, #0b2854);
     background-image: -moz-linear-gradient(top,#0b2854,#0b2854);
@@ -102,12 +102,12 @@ background-color: #0b2854;
 	}
 </style>
 </head>
-<body><div style = ""padding:0 0 0 30px;"" >  < div class=""ptitle"">    <div style = ""text-align:center"" >"+title+"</div> </div> <div id=\"content\">"+
-    @"< img align = ""middle"" style = ""padding: 10px; width: 100%; max-width: 390px; height: auto;"" src = """+FullPic+
-    "\" width = \"390\" height = \"205\" ></ a >< p dir = \"RTL\" > &nbsp;</ p >"+
+<body><div style = ""padding:0 0 0 30px;"" >  <div class=""ptitle"">    <div style = ""text-align:center"" >"+title+"</div> </div> <div id=\"content\">"+
+    @"<img align = ""middle"" style = ""padding: 10px; width: 100%; max-width: 390px; height: auto;"" src = """+FullPic+
+    "\" width = \"390\" height = \"205\" ></a><p dir = \"RTL\" > &nbsp;</p>"+
                     @"<html dir = rtl> <style> body {background: linear-gradient(#e6ecff 20%, #ccd9ff 50%, #e6ecff 100%);}</style>"
-                    +details.Replace("<img", "<img style=\"padding: 10px; width: 100 %; height: auto; \"")+
-                @"</div>   </ div > < div class=""ndate"">"+SimpleDate+@"</div>   "+
+                    +details.Replace("<img", "<img style=\"padding: 10px; width: 100%; height: auto; \"")+
+                @"</div>   </div> <div class=""ndate"">"+SimpleDate+@"</div>   "+
                 @"</body> </html>";
 
                 return htmlSource;
