@@ -100,8 +100,8 @@ namespace FENTEVEX.Views
             Wait();
             Models.Service service = await p.GetService(selected_subname);
             
-            // When no service is found the labels keep their previous text, yet the result panel
-            // is still shown below.
+            // When no service is found the labels keep their previous text, so the result panel
+            // is shown only for a found service.
             if (service != null)
             {
                 disc.Text = "• وصف الخدمة: \r\n"+service.Disc;
@@ -112,7 +112,7 @@ namespace FENTEVEX.Views
                 duration.Text = "• المدة: \r\n"+service.Duration;
             }
             Resume();
-            result.IsVisible = true;
+            result.IsVisible = service != null;
         }
     }
 }
