@@ -101,10 +101,9 @@ namespace FENTEVEX.Data
         }
         public async Task<List<string>> GetCorps(string sector)
         {
-            // The sector value goes into the query string unescaped, so whatever characters the
-            // caller passes reach the server as written; the same holds for corp, name and subname
-            // below.
-            Uri uri = new Uri(pre + "corps" + "?sector=" + sector);
+            // The sector value is escaped with Uri.EscapeDataString, so an "&" or "#" in it reaches
+            // the server as part of the value; the same holds for corp, name and subname below.
+            Uri uri = new Uri(pre + "corps" + "?sector=" + Uri.EscapeDataString(sector));
             List<string> ret = null;
             try
             {
@@ -122,7 +121,7 @@ namespace FENTEVEX.Data
         }
         public async Task<List<string>> GetNames(string corp)
         {
-            Uri uri = new Uri(pre + "snames" + "?corp=" + corp);
+            Uri uri = new Uri(pre + "snames" + "?corp=" + Uri.EscapeDataString(corp));
             List<string> ret = null;
             try
             {
@@ -140,7 +139,7 @@ namespace FENTEVEX.Data
         }
         public async Task<List<string>> GetSubNames(string name)
         {
-            Uri uri = new Uri(pre + "ssubnames" + "?name=" + name);
+            Uri uri = new Uri(pre + "ssubnames" + "?name=" + Uri.EscapeDataString(name));
             List<string> ret = null;
             try
             {
@@ -158,7 +157,7 @@ namespace FENTEVEX.Data
         }
         public async Task<Service> GetService(string subname)
         {
-            Uri uri = new Uri(pre + "service" + "?subname=" + subname);
+            Uri uri = new Uri(pre + "service" + "?subname=" + Uri.EscapeDataString(subname));
             Service ret = null;
             try
             {
