@@ -20,7 +20,7 @@ namespace FENTEVEX.Views
             base.OnAppearing();
 
             // Runs on every appearance, so returning from a detail page reloads the list.
-            Items = await new FENTEVEX.Data.Provider().Get<Ad>("ads");
+            Items = await new FENTEVEX.Data.Provider().Get<Ad>(FENTEVEX.Data.Provider.TYPE_AD);
 
             AdsLV.ItemsSource = Items;
         }

@@ -33,7 +33,7 @@ namespace FENTEVEX.Views
             {
                 ai.IsVisible = true;
                 ai.IsRunning = true;
-                Items = await new Provider().Get<Address>("addresses");
+                Items = await new Provider().Get<Address>(Provider.TYPE_ADDRESS);
                 AddsLV.ItemsSource = Items;
             }
             finally

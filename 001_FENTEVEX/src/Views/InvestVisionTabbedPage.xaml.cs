@@ -30,12 +30,12 @@ namespace FENTEVEX.Views
                     ai.IsVisible = true;
                     ai.IsRunning = true;
                     Provider provider = new Provider();
-                    InItems = await provider.Get<Models.Invest>("invests");
+                    InItems = await provider.Get<Models.Invest>(Provider.TYPE_INVEST);
                     InvestsLV.ItemsSource = InItems;
 
                     // Fetched only after the investments arrive, so the visions list stays empty
                     // until both calls have run.
-                    ViItems = await provider.Get<Models.Vision>("visions");
+                    ViItems = await provider.Get<Models.Vision>(Provider.TYPE_VISION);
                     VisionsLV.ItemsSource = ViItems;
                     provider = null;
                 }

@@ -34,7 +34,7 @@ namespace FENTEVEX.Views
                 ai.IsVisible = true;
                 ai.IsRunning = true;
                 Provider provider = new Provider();
-                var journeys = await provider.Get<Journey>("journies");
+                var journeys = await provider.Get<Journey>(Provider.TYPE_JOURNEY);
                 list.ItemsSource = journeys;
             }
             finally

@@ -30,7 +30,7 @@ namespace FENTEVEX.Views
             {
                 ai.IsVisible = true;
                 ai.IsRunning = true;
-                Items = await new DbProvider().Get<NewsBreif>("news");
+                Items = await new DbProvider().Get<NewsBreif>(DbProvider.TYPE_NEWS);
             }
             finally
             {

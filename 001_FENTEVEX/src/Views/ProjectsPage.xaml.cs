@@ -20,7 +20,7 @@ namespace FENTEVEX.Views
             base.OnAppearing();
             // Runs on every appearance, including the return from a detail page, so the list is
             // fetched again each time.
-            Items = await new Provider().Get<Project>("projects");
+            Items = await new Provider().Get<Project>(Provider.TYPE_PROJECT);
             // Assigned in code because Items is a field, which XAML bindings do not read.
             ProjectsLV.ItemsSource = Items;
         }
