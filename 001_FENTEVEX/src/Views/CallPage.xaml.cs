@@ -48,7 +48,7 @@ namespace FENTEVEX.Views
 
         void Btn_Clicked(object sender, EventArgs e)
         {
-            if ((sender as Button).Equals(site))
+            if (sender.Equals(site))
             {
                 Navigation.PushAsync(new WebViewPage("موقع الوزارة", "http://portal.example/web/main.php"));
 
