@@ -149,9 +149,9 @@ namespace FENTEVEX.Views
         async void SendData()
         {
             Provider api = new Provider();
-            bool b = await api.SendComplain(Type.SelectedIndex, Name.Text, 
+            bool sent = await api.SendComplain(Type.SelectedIndex, Name.Text, 
                 Phone.Text, Mail.Text, Comp.Text);
-            if (b)
+            if (sent)
             {
                 // Send is disabled only on success, so after a server error the user can try
                 // again.
